@@ -21,9 +21,8 @@ public class Act {
     /// begin play
     /// </summary>
     public void BeginPlay() {
-        // Play runs once now and again when the timer fires after m_delayTime.
+        // Play runs once, when the timer fires after m_delayTime.
         vp_Timer.In(m_delayTime, Play, m_timer);
-        Play();
     }
     /// <summary>
     /// play,call virtual event

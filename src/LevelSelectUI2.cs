@@ -58,9 +58,9 @@ public class LevelSelectUI2 : MonoBehaviour {
     }
     public void ScaleToOne() {
         for (int i = 0; i < levels.Length; i++) {
-            // Items are numbered from 31, so the first child item is level 31, the second level
-            // 32, and so on in hierarchy order.
-            levels[i].Init(i + 31, this, constantUI, gamePlay);
+            // Items are numbered from 1, so the first child item is level 1, the second level
+            // 2, and so on in hierarchy order.
+            levels[i].Init(i + 1, this, constantUI, gamePlay);
         }
         for (int j = 0; j < tweenScaleAry.Length; j++) {
             tweenScaleAry[j].Play(PlayDirection.Forward);

@@ -15,7 +15,7 @@ public class MoreGameItem : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-
+        Init();
     }
     /// <summary>
     /// init

@@ -10,7 +10,7 @@ public class StartUI : MonoBehaviour
 {
     public GamePlayManager gamePlay;
 
-    public LevelSelectUI levelSelectUI;
+    public LevelSelectUI2 levelSelectUI;
     public ConstantUI constantUI;
     public StoryUI storyUI;
     public InfoUI infoUI;

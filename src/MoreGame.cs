@@ -1,0 +1,12 @@
+/// <summary>
+/// The other games that a MoreGameItem can show.
+/// </summary>
+public enum MoreGame
+{
+    Fireworks,
+    CatMeow,
+    Dice,
+    Clock,
+    Animal,
+    MeowPiano,
+}
