@@ -160,7 +160,10 @@ namespace UnityEngine
         public static void DeleteAll()
         {
             values = new Dictionary<string, int>();
-            File.Delete(filePath);
+            if (File.Exists(filePath))
+            {
+                File.Delete(filePath);
+            }
         }
     }
 

@@ -128,6 +128,7 @@ namespace UnityEngine
                 child.gameObject.DestroyTree();
             }
             destroyed = true;
+            components.ForEach(c => c.destroyed = true);
             all.Remove(this);
         }
     }
@@ -258,6 +259,13 @@ namespace UnityEngine
         {
             get => m_parent == null ? localPosition : m_parent.position + localPosition;
             set => localPosition = m_parent == null ? value : value - m_parent.position;
+        }
+
+        public int childCount => children.Count;
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
         }
 
         public void SetAsLastSibling()
