@@ -266,7 +266,7 @@ public class Scene
     }
 
     /// <summary>Active, not scaled to zero and on the screen.</summary>
-    public static bool Visible(Transform t)
+    static bool Visible(Transform t)
     {
         for (Transform p = t; p != null; p = p.parent)
         {

@@ -18,9 +18,7 @@ public class JobTests : SceneTest
         // Level 3 is solved and lies beyond story_max (1 until the story is read).
         Assert.True(Shows("button StoryBtn"));
 
-        PlayerLoop.Clear();
-        scene = Scene.Build();
-        PlayerLoop.Run(0.1f);
+        Relaunch();
         Assert.Equal(2, Pref(ConstKey.ENTER_GAME_COUNT));
 
         Launch();

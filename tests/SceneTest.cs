@@ -17,7 +17,6 @@ public abstract class SceneTest
 
     protected void Launch(int solvedLevels = 0, int tipCount = 0)
     {
-        PlayerLoop.Clear();
         PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "tile-puzzle-tests-" + Environment.ProcessId, "PlayerPrefs.json");
         PlayerPrefs.DeleteAll();
         for (int i = 1; i <= solvedLevels; i++)
@@ -27,6 +26,13 @@ public abstract class SceneTest
         PlayerPrefs.SetInt(ConstKey.TIP_COUNT, tipCount);
         output = new StringWriter();
         Console.SetOut(output);
+        Relaunch();
+    }
+
+    /// <summary>Starts the game again on the PlayerPrefs that are kept.</summary>
+    protected void Relaunch()
+    {
+        PlayerLoop.Clear();
         scene = Scene.Build();
         PlayerLoop.Run(1f);
     }
