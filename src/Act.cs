@@ -35,11 +35,10 @@ public class Act {
     /// stop, call virtual event
     /// </summary>
 	public virtual void Stop() {
-        // The handle is dropped after cancel, so later BeginPlay calls pass a null handle to the
-        // timer.
+        // The handle is kept after cancel, so a later BeginPlay reuses it and Stop can cancel it
+        // again.
         if (m_timer != null && m_timer.Active) {
             m_timer.Cancel();
-            m_timer = null;
         }
     }
     /// <summary>
@@ -68,7 +67,8 @@ public class Act {
         // Detaches the parent callback so a released act no longer advances its list.
         m_finishCallBack = null;
 
-        m_timer = null;
+        // A pending delayed Play is cancelled, so a released act does not play.
+        m_timer.Cancel();
         m_delayTime = 0;
     }
 
@@ -193,15 +193,16 @@ public class ActParallel : ActList {
         }
 
         base.Play();
+        // Children that finished in an earlier play or were stopped count again from none.
+        m_finishChildAct.Clear();
+        // Set before the children start, so a child finishing at once lets Finish clear it.
+        m_playing = true;
         for (int i = 0; i < m_childAct.Count; i++) {
             if (m_childAct[i] == null) {
                 continue;
             }
             m_childAct[i].BeginPlay();
         }
-        // Set after the children start, so a child finishing at once still counts toward
-        // completion.
-        m_playing = true;
     }
     /// <summary>
     /// stop
@@ -287,10 +288,11 @@ public class ActSerial : ActList {
             return;
         }
         m_curIndex = 0;
-        // With no children this calls Finish right away, before base.Play clears the finish flag.
-        PlayNextAct();
         base.Play();
         m_playing = true;
+        // With no children this calls Finish right away, after the finish flag and m_playing are
+        // set.
+        PlayNextAct();
     }
     /// <summary>
     /// stop

@@ -106,6 +106,44 @@ public class LibraryTests
     }
 
     [Fact]
+    public void StopOrReleaseCancelsADelayedPlayEveryTime()
+    {
+        NoteAct stopped = Leaf(0.5f), released = Leaf(0.5f);
+        stopped.BeginPlay();
+        stopped.Stop();
+        stopped.BeginPlay();
+        stopped.Stop();
+        released.BeginPlay();
+        released.Release();
+
+        PlayerLoop.Run(1f);
+        Assert.Empty(stopped.playedAt);
+        Assert.Empty(released.playedAt);
+    }
+
+    [Fact]
+    public void AFinishedListPlaysAgainAndFinishesAgain()
+    {
+        var parallel = new ActParallel();
+        parallel.AddChildAct(Leaf(0.1f));
+        var empty = new ActSerial();
+        int parallelFinished = 0, emptyFinished = 0;
+        parallel.SetFinishCallBack(act => parallelFinished++);
+        empty.SetFinishCallBack(act => emptyFinished++);
+
+        for (int i = 1; i <= 2; i++)
+        {
+            parallel.BeginPlay();
+            empty.BeginPlay();
+            PlayerLoop.Run(0.5f);
+            Assert.Equal(i, parallelFinished);
+            Assert.Equal(i, emptyFinished);
+            Assert.False(parallel.m_playing);
+            Assert.False(empty.m_playing);
+        }
+    }
+
+    [Fact]
     public void ChildrenAreNotAddedOrRemovedWhilePlayingAndReleaseDetachesAndClears()
     {
         NoteAct child = Leaf(1f), late = Leaf(0f);
