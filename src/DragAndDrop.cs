@@ -231,18 +231,18 @@ public class DragAndDrop : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     {
         if (null != dragDropCtrl.curDrop)
         {
+            // This slot's tile is taken before the target's tile is moved here, so that tile is
+            // not sent back when this slot was empty.
+            ImageItem imageItemD = GetCurImageItem();
             if (null != dragDropCtrl.curDrop.GetCurImageItem())
             {
                 ImageItem imageItemC = dragDropCtrl.curDrop.GetCurImageItem();
-                // The target's tile has to be moved here first. Otherwise GetCurImageItem on this
-                // slot would then find two children.
                 imageItemC.rectTransform.parent = rectTransform;
                 imageItemC.rectTransform.localPosition = Vector3.zero;
             }
 
-            if (null != GetCurImageItem())
+            if (null != imageItemD)
             {
-                ImageItem imageItemD = GetCurImageItem();
                 imageItemD.rectTransform.parent = dragDropCtrl.curDrop.rectTransform;
                 imageItemD.rectTransform.localPosition = Vector3.zero;
             }

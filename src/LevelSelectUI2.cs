@@ -36,6 +36,8 @@ public class LevelSelectUI2 : MonoBehaviour {
     /// </summary>
     public void Show() {
         gameObject.SetActive(true);
+        // A deactivation handler left by a Hide whose tween is still running is dropped.
+        tweenPosition.onFinished.RemoveAllListeners();
         tweenPosition.Play(PlayDirection.Reverse);
         ScaleToOne();
     }

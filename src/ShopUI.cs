@@ -112,8 +112,9 @@ public class ShopUI : MonoBehaviour
             AddTip();
         }
         Singleton<GadSDK>.Instance.ShowInterstitialAD();
-        // The listener is added on every call and removed only after an interstitial reports
-        // ADOpenOverlay.
+        // One listener at most: one left from an ad that never opened is replaced, and it is
+        // removed after an interstitial reports ADOpenOverlay.
+        Singleton<GadSDK>.Instance.gadEvent.RemoveListener(GadEvent);
         Singleton<GadSDK>.Instance.gadEvent.AddListener(GadEvent);
     }
     /// <summary>
