@@ -40,7 +40,7 @@ public class ConstantUI : MonoBehaviour
         // A hint is spent on the current level; with none left the shop opens instead.
         tipBtn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             if (PlayerPrefs.GetInt(ConstKey.TIP_COUNT, 0) > 0)
             {
                 ChangeTipCount(-1);
@@ -53,7 +53,7 @@ public class ConstantUI : MonoBehaviour
         });
         homeBtn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             gamePlay.EndLevel();
             tipTween.Play(PlayDirection.Reverse);
             tweenPos.Play(PlayDirection.Reverse);

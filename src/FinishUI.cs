@@ -28,13 +28,13 @@ public class FinishUI : MonoBehaviour
     {
         nextBtn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             Hide();
             gamePlay.NextLevel();
         });
         replayBtn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             Hide();
             gamePlay.Replay();
         });

@@ -18,8 +18,8 @@ public class InfoUI : MonoBehaviour {
     /// </summary>
     void BtnEvent() {
         backBtn.onClick.AddListener(() => {
-            Singleton<SoundManager>.Instance.PlayAudio("Move up", false, 1f);
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_MOVE_UP, false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             Hide();
         });
     }

@@ -29,7 +29,7 @@ public class LevelItem : MonoBehaviour
         btn.onClick.RemoveAllListeners();
         btn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             levelSelectUI.Hide();
             levelSelectUI.startUI.BtnToZero();
             // Like the hidden level, the level starts once the menu buttons have scaled down.

@@ -49,7 +49,7 @@ public class ShopItem : MonoBehaviour
     {
         buyBtn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             // Exact float comparison; any non-zero price does nothing on click.
             if (price == 0f)
             {

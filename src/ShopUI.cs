@@ -43,7 +43,7 @@ public class ShopUI : MonoBehaviour
     {
         backBtn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             Hide();
         });
     }

@@ -39,13 +39,13 @@ public class StartUI : MonoBehaviour
     void Start()
     {
         // The launch counter is read and written back incremented by one on each start.
-        enterGameCount = PlayerPrefs.GetInt("enter game count", 0);
+        enterGameCount = PlayerPrefs.GetInt(ConstKey.ENTER_GAME_COUNT, 0);
 
-        PlayerPrefs.SetInt("enter game count", enterGameCount + 1);
+        PlayerPrefs.SetInt(ConstKey.ENTER_GAME_COUNT, enterGameCount + 1);
         //get child
         tweenScales = GetComponentsInChildren<uTweenScale>();
         BtnEvent();
-        Singleton<SoundManager>.Instance.PlayMusic("bgmStart", false, 0.5f);
+        Singleton<SoundManager>.Instance.PlayMusic(ConstKey.AUDIO_BACKGROUND_START, false, 0.5f);
     }
 
     /// <summary>
@@ -55,28 +55,28 @@ public class StartUI : MonoBehaviour
     {
         playBtn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Move up", false, 1f);
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_MOVE_UP, false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             levelSelectUI.Show();
         });
         infoBtn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Move up", false, 1f);
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_MOVE_UP, false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             infoUI.Show();
         });
 
         storyBtn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Move up", false, 1f);
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_MOVE_UP, false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             storyUI.Show();
         });
 
         shopBtn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Move up", false, 1f);
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_MOVE_UP, false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             levelSelectUI.constantUI.shopUI.ShowShopList();
         });
         // Run here, in BtnEvent, so the count and story badge are set when the screen starts.
@@ -98,7 +98,7 @@ public class StartUI : MonoBehaviour
         int tempCount = 60;
         for (int i = 0; i < 60; i++)
         {
-            if (PlayerPrefs.GetInt(string.Format("level_{0}", i + 1), 0) == 1)
+            if (PlayerPrefs.GetInt(string.Format(ConstKey.LEVEL_NAME, i + 1), 0) == 1)
             {
                 tempCount--;
             }
@@ -157,7 +157,7 @@ public class StartUI : MonoBehaviour
     void StartHideLevel()
     {
         // The hidden level uses id 100, outside the counted range 1 to 60.
-        gamePlay.StartLevel(100);
+        gamePlay.StartLevel(ConstKey.HIDE_LEVEL_INDEX);
         constantUI.Play_UI();
     }
 

@@ -25,8 +25,8 @@ public class StoryUI : MonoBehaviour {
     /// </summary>
     void BtnEvent() {
         backBtn.onClick.AddListener(() => {
-            Singleton<SoundManager>.Instance.PlayAudio("Move up", false, 1f);
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_MOVE_UP, false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             Hide();
         });
     }
@@ -55,7 +55,7 @@ public class StoryUI : MonoBehaviour {
         // level 1 adds lines.
         for (int j = 0; j < gamePlayManager.levelData.levelDatas.Length; j++) {
             ItemData data = gamePlayManager.GetLevelDataById(j + 1);
-            if (data != null && PlayerPrefs.GetInt(string.Format("level_{0}", j + 1), 0) == 1) {
+            if (data != null && PlayerPrefs.GetInt(string.Format(ConstKey.LEVEL_NAME, j + 1), 0) == 1) {
                 content += "9999999999999" + '\n';
 
                 // Records the last level included, which NewStory compares against.
@@ -78,7 +78,7 @@ public class StoryUI : MonoBehaviour {
         int maxIndex = PlayerPrefs.GetInt("story_max", 1);
         for (int j = 0; j < gamePlayManager.levelData.levelDatas.Length; j++) {
             ItemData data = gamePlayManager.GetLevelDataById(j + 1);
-            if (data != null && PlayerPrefs.GetInt(string.Format("level_{0}", j + 1), 0) == 1) {
+            if (data != null && PlayerPrefs.GetInt(string.Format(ConstKey.LEVEL_NAME, j + 1), 0) == 1) {
                 // A solved level above the stored maximum means text not yet seen; gaps are
                 // allowed here, unlike GetStory.
                 if (j + 1 > maxIndex) {

@@ -37,7 +37,7 @@ public class TipUI : MonoBehaviour
     {
         backBtn.onClick.AddListener(() =>
         {
-            Singleton<SoundManager>.Instance.PlayAudio("Button1", false, 1f);
+            Singleton<SoundManager>.Instance.PlayAudio(ConstKey.AUDIO_BTN_1, false, 1f);
             Hide();
         });
     }
