@@ -12,7 +12,7 @@ public class DragAndDrop : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
 {
     public DragAndDropCtrl dragDropCtrl;
     private RectTransform rectTransform;
-    private RectTransform draggingPlanes;
+    private RectTransform draggingPlane;
 
 
     public uTools.uTweenScale tweenScale;
@@ -203,16 +203,16 @@ public class DragAndDrop : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
             return;
         }
         if (eventData.pointerEnter != null && eventData.pointerEnter.transform as RectTransform != null)
-            draggingPlanes = eventData.pointerEnter.transform as RectTransform;
+            draggingPlane = eventData.pointerEnter.transform as RectTransform;
 
         Vector3 globalMousePos;
-        if (RectTransformUtility.ScreenPointToWorldPointInRectangle(draggingPlanes, eventData.position,
+        if (RectTransformUtility.ScreenPointToWorldPointInRectangle(draggingPlane, eventData.position,
                 eventData.pressEventCamera, out globalMousePos))
         {
             if (GetCurImageItem() != null)
             {
                 GetCurImageItem().rectTransform.position = globalMousePos + new Vector3(0, 10, 0);
-                GetCurImageItem().rectTransform.rotation = draggingPlanes.rotation;
+                GetCurImageItem().rectTransform.rotation = draggingPlane.rotation;
             }
         }
     }
@@ -233,18 +233,18 @@ public class DragAndDrop : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
         {
             // This slot's tile is taken before the target's tile is moved here, so that tile is
             // not sent back when this slot was empty.
-            ImageItem imageItemD = GetCurImageItem();
+            ImageItem dragItem = GetCurImageItem();
             if (null != dragDropCtrl.curDrop.GetCurImageItem())
             {
-                ImageItem imageItemC = dragDropCtrl.curDrop.GetCurImageItem();
-                imageItemC.rectTransform.parent = rectTransform;
-                imageItemC.rectTransform.localPosition = Vector3.zero;
+                ImageItem dropItem = dragDropCtrl.curDrop.GetCurImageItem();
+                dropItem.rectTransform.parent = rectTransform;
+                dropItem.rectTransform.localPosition = Vector3.zero;
             }
 
-            if (null != imageItemD)
+            if (null != dragItem)
             {
-                imageItemD.rectTransform.parent = dragDropCtrl.curDrop.rectTransform;
-                imageItemD.rectTransform.localPosition = Vector3.zero;
+                dragItem.rectTransform.parent = dragDropCtrl.curDrop.rectTransform;
+                dragItem.rectTransform.localPosition = Vector3.zero;
             }
         }
         else

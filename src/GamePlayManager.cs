@@ -115,7 +115,7 @@ public class GamePlayManager : MonoBehaviour
         // collection one second after starting.
         if (id%10 == 5)
         {
-            Invoke("GGCC",1f);
+            Invoke("CollectGarbage",1f);
   
         }
        
@@ -343,9 +343,9 @@ public class GamePlayManager : MonoBehaviour
         return imageItem;
     }
 
-    void GGCC()
+    void CollectGarbage()
     {
-        Debug.Log("GGCC");
+        Debug.Log("CollectGarbage");
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
     }
