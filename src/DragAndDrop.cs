@@ -15,14 +15,14 @@ public class DragAndDrop : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     private RectTransform draggingPlane;
 
 
-    public uTools.uTweenScale tweenScale;
+    public uTweenScale tweenScale;
 
     private Vector3 startPos;
 
     void Start()
     {
         rectTransform = GetComponent<RectTransform>();
-        tweenScale = GetComponent<uTools.uTweenScale>();
+        tweenScale = GetComponent<uTweenScale>();
         startPos = rectTransform.localPosition;
     }
 
@@ -219,8 +219,7 @@ public class DragAndDrop : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
 
     public ImageItem GetCurImageItem()
     {
-        var image = GetComponentInChildren<ImageItem>();
-        return image;
+        return GetComponentInChildren<ImageItem>();
     }
 
     /// <summary>

@@ -109,7 +109,7 @@ public class GamePlayManager : MonoBehaviour
             level_2_Tween.Play(PlayDirection.Forward);
         }
 
-        finishUI.constantUI.tipTween.Play(uTools.PlayDirection.Forward);
+        finishUI.constantUI.tipTween.Play(PlayDirection.Forward);
 
         // Levels ending in 5 (5, 15, 25 and so on) unload unused assets and force a garbage
         // collection one second after starting.

@@ -65,7 +65,6 @@ public class ImageItem : MonoBehaviour
     /// </summary>
     Sprite GetSpriteByName(string path)
     {
-        var sp = Resources.Load("Tile/" + path, typeof(Sprite)) as Sprite;
-        return sp;
+        return Resources.Load("Tile/" + path, typeof(Sprite)) as Sprite;
     }
 }

@@ -126,14 +126,12 @@ public class ShopUI : MonoBehaviour
     {
         if (adType == EGadType.Interstitial)
         {
+            if (adState == EGadState.ADOpenOverlay)
             {
-                if (adState == EGadState.ADOpenOverlay)
-                {
-                    // The grant is delayed 0.8 seconds after the overlay opens, and the listener
-                    // is detached so one ad grants once.
-                    Invoke("AddTip", 0.8f);
-                    Singleton<GadSDK>.Instance.gadEvent.RemoveListener(GadEvent);
-                }
+                // The grant is delayed 0.8 seconds after the overlay opens, and the listener is
+                // detached so one ad grants once.
+                Invoke("AddTip", 0.8f);
+                Singleton<GadSDK>.Instance.gadEvent.RemoveListener(GadEvent);
             }
         }
     }
